@@ -10,8 +10,9 @@ var scene = new Scene();
 List<string> shown = [];
 for (var line = ""; line != null && !scene.quit; line = Console.ReadLine()) {
   scene.Run(line);
-  scene.State().Except(shown).ToList().ForEach(Console.WriteLine);
-  shown = scene.State();
+  var state = scene.State();
+  state.Except(shown).ToList().ForEach(Console.WriteLine);
+  shown = state;
 }
 
 public class Scene {
