@@ -80,6 +80,7 @@ public class ObjectWorkspaceClock : MonoBehaviour {
       LeanTween.rotateZ(_minuteHand.gameObject, -30 * (resultMinute % 12), 0.3f).setEase(LeanTweenType.easeOutSine);
     }
 		if (wasNeeded && IsNoteVisible()) {
+      CancelInvoke();
       SetNoteVisible(true);
     } else if(!IsNoteVisible()) {
       // The delay matches the 0.3s hand tween.

@@ -73,6 +73,7 @@ namespace UnityEngine {
     readonly List<(float time, string method)> _invokes = new();
 
     public void Invoke(string methodName, float time) => _invokes.Add((Time.time + time, methodName));
+    public void CancelInvoke() => _invokes.Clear();
     public void StartCoroutine(IEnumerator routine) { if (routine.MoveNext()) _coroutines.Add(routine); }
 
     internal bool Call(string methodName, object value = null) {
@@ -114,7 +115,7 @@ namespace UnityEngine {
 
   public static class Application {
     public static event Action quitting;
-    public static string persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saves")).FullName;
+    public static string persistentDataPath = Path.GetTempPath();
     public static void Quit() => quitting?.Invoke();
   }
 }

@@ -112,6 +112,7 @@ public class JobTests {
     Shows("hidden note: True, hotspot: True");
     Do("");
     Shows("hidden note: False, hotspot: False");
+    Assert.True(_scene.Run("Clock SetHour 12", 0.2f));
     Do("Clock SetHour 1");
     Shows("hidden note: True, hotspot: True");
     Do("give 19", "Clock SetHour 0", "Clock SetHour 1");
