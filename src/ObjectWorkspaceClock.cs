@@ -60,7 +60,7 @@ public class ObjectWorkspaceClock : MonoBehaviour {
 
     // This must read the previous results before they are overwritten. It is true when the note
     // was hidden last time.
-    bool wasNeeded = _resultHour == 6 || _resultMinute == 6;
+    bool wasHidden = _resultHour == 6 || _resultMinute == 6;
     _resultHour = resultHour;
     _resultMinute = resultMinute;
 
@@ -79,7 +79,7 @@ public class ObjectWorkspaceClock : MonoBehaviour {
       LeanTween.rotateZ(_hourHand.gameObject, -30 * (resultHour % 12), 0.3f).setEase(LeanTweenType.easeOutSine);
       LeanTween.rotateZ(_minuteHand.gameObject, -30 * (resultMinute % 12), 0.3f).setEase(LeanTweenType.easeOutSine);
     }
-		if (wasNeeded && IsNoteVisible()) {
+		if (wasHidden && IsNoteVisible()) {
       CancelInvoke();
       SetNoteVisible(true);
     } else if(!IsNoteVisible()) {
