@@ -43,7 +43,7 @@ public class ObjectWorkspaceClock : MonoBehaviour {
   /// gives 9. Results end up in 0..12. Both 0 and 12 point straight up through % 12.
   /// </summary>
   void ChangeTime(bool instant = false) {
-    int resultHour = 6 - (_hour);
+    int resultHour = 6 - _hour;
     int resultMinute = _minute + 3;
     while (resultMinute < 0) {
       resultMinute += 12;
