@@ -24,7 +24,7 @@ public class NoteBrowser : MonoBehaviour {
   List<Note> _collectedNotes = new List<Note>();
   int _currentNoteIndex;
 
-  System.Action _closeCallback;
+  Action _closeCallback;
 
   [System.Serializable]
 	class Note {
